@@ -1,0 +1,36 @@
+// Test helpers: the scene as the example builds it, run step by step, and the scripts' private
+// state read back.
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in's state is global: tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Play
+{
+	public static GameObject Start(int seed = 1)
+	{
+		UnityEngine.Random.seed = seed;
+		Game.Start();
+		return Game.Bear();
+	}
+
+	public static void Steps(int steps, string inputs = "") { Assert.True(Game.Run(steps + " " + inputs)); }
+
+	public static GameObject Find(string name)
+	{
+		foreach (GameObject g in Engine.Objects) if (g.name == name) return g;
+		return null;
+	}
+
+	public static T Get<T>(object owner, string field)
+	{
+		return (T)owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(owner);
+	}
+
+	public static void Set(object owner, string field, object value)
+	{
+		owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(owner, value);
+	}
+}
