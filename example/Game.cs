@@ -67,8 +67,9 @@ public static class Game
 			TextMesh text = g.GetComponent<TextMesh>();
 			if (text && text.text != "") texts.Add(text.text);
 			HealthBar bar = g.GetComponent<HealthBar>();
-			if (bar && bar.renderer.enabled && Vector3.Distance(g.transform.position, bear.transform.position) < 12f)
-				foes.Add(bar.masteroutput() + ":" + bar.renderer.material.mainTexture.name);
+			GameObject owner = bar ? (GameObject)typeof(HealthBar).GetField("Master", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bar) : null;
+			if (owner && bar.renderer.enabled && Vector3.Distance(g.transform.position, bear.transform.position) < 12f)
+				foes.Add(owner.name + ":" + bar.renderer.material.mainTexture.name);
 			if (g.name == "BBS") slider = g;
 		}
 		s.Append(" air=").Append(slider ? F(slider.transform.position.x) : "-");

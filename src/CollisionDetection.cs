@@ -116,7 +116,7 @@ public class CollisionDetection : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		timeuntildie = 120f;
-		lastbubbletime = 0f;
+		lastbubbletime = Time.time;
 		gogowizard = false;
 		rotateback = false;
 		rotatetofinale = false;

@@ -82,8 +82,8 @@ public class FallingObject : MonoBehaviour {
 	private float freezebearx;
 
 	/// <summary>
-	/// Grace window after a hit: ReduceHP starts this before subtracting, so two hits in the same
-	/// half second only cost one point.
+	/// Grace window after a hit: ReduceHP starts this before subtracting, so a second hit in the
+	/// same half second costs nothing.
 	/// </summary>
 	IEnumerator makeuntouchable(){
 		untouchable = true;
@@ -92,16 +92,13 @@ public class FallingObject : MonoBehaviour {
 	}
 	
 	public void ReduceHP(int amount){
-		// Every call costs exactly one point of HP; the argument is overwritten before it is read,
-		// so callers cannot deal more or less.
-		amount = 1;
 		// Damage is ignored while the world is switching, after game over, and during the
 		// half-second grace window that makeuntouchable opens.
 		if ((!GameMaster.GetComponent<CollisionDetection>().switchingworld) && (!ggnoob) && (!untouchable)) {
 			StartCoroutine (makeuntouchable ());
 			HP = HP - amount;
-			// HP starts at 6, so the bear survives six hits and the seventh (HP going to -1) ends
-			// the game; with armour HP is doubled to 12 and the thirteenth hit ends it.
+			// HP starts at 6 and the game ends once it goes below zero; with armour HP is doubled
+			// to 12.
 			if (HP < 0) {
 				ggnoob = true;
 				GameMaster.GetComponent<CollisionDetection> ().GoGoGameOver ();

@@ -34,3 +34,22 @@ public static class Play
 		owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(owner, value);
 	}
 }
+
+public static class Worlds
+{
+	// Presses Fire2 by an overworld door and waits out the world's turn.
+	public static void Enter(float doorx, float doory)
+	{
+		Game.Bear().transform.position = new Vector3(doorx, doory + 0.3f, 0f);
+		Play.Steps(1, "Fire2=1");
+		Play.Steps(190);
+	}
+
+	public static CollisionDetection Master() { return GameObject.FindGameObjectsWithTag("Flux")[0].GetComponent<CollisionDetection>(); }
+
+	public static string Status(string key)
+	{
+		foreach (string part in Game.Status().Split(' ')) if (part.StartsWith(key + "=")) return part.Substring(key.Length + 1);
+		return null;
+	}
+}

@@ -36,9 +36,10 @@ namespace UnityEngine
 			return g;
 		}
 
-		// Empties the scene and builds the level anew.
+		// Starts the game: the clock at zero and the level built.
 		public static void Load()
 		{
+			frame = 0;
 			Clear();
 			Loader();
 		}
@@ -69,7 +70,8 @@ namespace UnityEngine
 			if (reload)
 			{
 				foreach (GameObject g in objects.ToArray()) Unload(g);
-				Load();
+				Clear();
+				Loader();
 			}
 		}
 
