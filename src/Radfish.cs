@@ -55,8 +55,7 @@ public class Radfish : MonoBehaviour
 		yield return new WaitForSeconds(1);
 		float xrand = transform.position.x;
 		float yrand = transform.position.y;
-		// Random.Range with ints excludes 4, so only spots 0 to 3 can be picked.
-		int rand = Random.Range(0,4);
+		int rand = Random.Range(0,5);
 		// Loops until it draws the current spot, and xrand and yrand come from the draw before
 		// that one; if that first draw already matches, both stay at the current position.
 		while(rand!=currentpick) {
@@ -67,7 +66,7 @@ public class Radfish : MonoBehaviour
 			} else if(rand == 3) {xrand = leftlim + (rightlim-leftlim)*0.8f;yrand = bottomlim + (rightlim-leftlim)*0.7f;
 			} else if(rand == 4) {xrand = leftlim + (rightlim-leftlim)*0.5f;yrand = bottomlim + (rightlim-leftlim)*0.5f;
 			}
-			rand = Random.Range(0,4);
+			rand = Random.Range(0,5);
 		}
 		currentpick = rand;
 		print ("Current pos: (" + transform.position.x + "," + transform.position.y + ")");

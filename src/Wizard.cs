@@ -147,8 +147,7 @@ public class Wizard : MonoBehaviour {
         {
             float rand = UnityEngine.Random.value;
             bool doit = UnityEngine.Random.value < 0.5f;
-            // Range(int, int) excludes its max, so the last array entry is never chosen here.
-            Vector3 position = positionarray[UnityEngine.Random.Range(0, positionarray.Length - 1)];
+            Vector3 position = positionarray[UnityEngine.Random.Range(0, positionarray.Length)];
             // Each band is 10 percent wide, except the vortex, which gets 20 percent.
             if (rand < 0.1f)
             {
@@ -222,7 +221,7 @@ public class Wizard : MonoBehaviour {
         else if (active == 7)
         {
             //spawn vortex
-            Instantiate(vortex, positionarray[UnityEngine.Random.Range(0, positionarray.Length - 1)], vortex.transform.rotation);
+            Instantiate(vortex, positionarray[UnityEngine.Random.Range(0, positionarray.Length)], vortex.transform.rotation);
             active = 21;
         }
         else if (active == 9)

@@ -1,5 +1,6 @@
 // Test helpers: the scene as the example builds it, run step by step, and the scripts' private
 // state read back.
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -22,6 +23,32 @@ public static class Play
 	{
 		foreach (GameObject g in Engine.Objects) if (g.name == name) return g;
 		return null;
+	}
+
+	public static int Count(string name)
+	{
+		int count = 0;
+		foreach (GameObject g in Engine.Objects) if (g.name == name) count++;
+		return count;
+	}
+
+	// Steps on, counting the shots of that name that each step fires.
+	public static int Fired(string name, int steps)
+	{
+		int fired = 0;
+		var seen = new HashSet<GameObject>();
+		for (int i = 0; i < steps; i++)
+		{
+			Steps(1);
+			foreach (GameObject g in Engine.Objects) if (g.name == name && seen.Add(g)) fired++;
+		}
+		return fired;
+	}
+
+	// Calls a script's own method, private ones too.
+	public static object Call(object owner, string method, params object[] args)
+	{
+		return owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(owner, args);
 	}
 
 	public static T Get<T>(object owner, string field)
