@@ -69,15 +69,17 @@ namespace UnityEngine
 			DestroyDue();
 			if (reload)
 			{
-				foreach (GameObject g in objects.ToArray()) Unload(g);
+				GameObject[] unloaded = objects.ToArray();
+				foreach (GameObject g in unloaded)
+					foreach (Component c in g.components) if (c is MonoBehaviour m) m.Send("OnDestroy");
+				foreach (GameObject g in unloaded) MarkDestroyed(g);
 				Clear();
 				Loader();
 			}
 		}
 
-		static void Unload(GameObject g)
+		static void MarkDestroyed(GameObject g)
 		{
-			foreach (Component c in g.components) if (c is MonoBehaviour m) m.Send("OnDestroy");
 			g.destroyed = true;
 			foreach (Component c in g.components) c.destroyed = true;
 		}
@@ -135,7 +137,6 @@ namespace UnityEngine
 				doomed.RemoveAt(i);
 				if (!target) continue;
 				if (target is GameObject g) DestroyObject(g);
-				else if (target is Component c) { if (c is MonoBehaviour m) m.Send("OnDestroy"); c.destroyed = true; c.gameObject.components.Remove(c); }
 				else target.destroyed = true;
 			}
 		}
@@ -148,8 +149,7 @@ namespace UnityEngine
 					if (c is MonoBehaviour m) m.Send("OnDestroy");
 			foreach (GameObject part in parts)
 			{
-				part.destroyed = true;
-				foreach (Component c in part.components) c.destroyed = true;
+				MarkDestroyed(part);
 				objects.Remove(part);
 			}
 			colliders.RemoveAll(c => c.destroyed);
