@@ -81,7 +81,7 @@ public static class Scene
 		spitter.leftestallowed = -1;
 		spitter.rightestallowed = 1;
 		Piece("Viscera Eyes", spitter.transform, -20f, 4.7f);
-		GameObject swarnile = Swarnile(main, -52f, 8f, dust, deathparticles);
+		Swarnile(main, -52f, 8f, dust, deathparticles);
 		Fleance fleance = Foe<Fleance>("Fleance", main, -75f, 7f, 1, out bar);
 		fleance.healthbar = bar;
 		fleance.projectile = shot;

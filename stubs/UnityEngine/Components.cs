@@ -48,8 +48,8 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float pitch = 1f;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = clip != null; }
+		// Nothing is heard: the clip set is the one playing.
+		public void Play() { }
 	}
 
 	public class GUITexture : Behaviour
