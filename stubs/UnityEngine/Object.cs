@@ -30,8 +30,8 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original)
 		{
-			GameObject source = original is Component c ? c.gameObject : (GameObject)original;
-			return Pick(Engine.Copy(source, source.transform.position, source.transform.rotation), original);
+			Transform t = original is Component c ? c.transform : ((GameObject)original).transform;
+			return Instantiate(original, t.position, t.rotation);
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
