@@ -288,10 +288,8 @@ public static class Scene
 	// The red plane that CheckActiveCollision finds, size by size units, facing the camera.
 	static void Hitplane(GameObject owner, string art, float size)
 	{
-		GameObject plane = new GameObject("Collider") { layer = 12 };
-		plane.transform.parent = owner.transform;
-		plane.transform.localPosition = Vector3.zero;
-		plane.transform.localRotation = Quaternion.identity;
+		GameObject plane = Empty("Collider", owner.transform, owner.transform.position.x, owner.transform.position.y);
+		plane.layer = 12;
 		plane.transform.localScale = new Vector3(size / 10f, 1f, size / 10f);
 		plane.AddComponent<MeshCollider>();
 		plane.AddComponent<Renderer>().material.mainTexture = (Texture)arts[art];

@@ -267,9 +267,7 @@ public class GameTests
 		Play.Start();
 		Play.Steps(5);
 		GameObject stalactite = Play.Find("Stalac Might");
-		HealthBar bar = null;
-		foreach (GameObject g in GameObject.FindGameObjectsWithTag("Healthbar"))
-			if (g.GetComponent<HealthBar>().masteroutput() == "Stalac Might") bar = g.GetComponent<HealthBar>();
+		HealthBar bar = GetBar("Stalac Might");
 		Assert.Equal(stalactite.transform.position.y + 0.4f, bar.transform.position.y, 2);
 		Assert.False(Play.Find("Smashy") && GetBar("Smashy").renderer.enabled);
 		Skate skate = Play.Find("Skate").GetComponent<Skate>();
