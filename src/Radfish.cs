@@ -55,18 +55,16 @@ public class Radfish : MonoBehaviour
 		yield return new WaitForSeconds(1);
 		float xrand = transform.position.x;
 		float yrand = transform.position.y;
-		int rand = Random.Range(0,5);
-		// Loops until it draws the current spot, and xrand and yrand come from the draw before
-		// that one; if that first draw already matches, both stay at the current position.
-		while(rand!=currentpick) {
-			// Heights scale by the x span, not the y span.
-			if(rand == 0) {xrand = leftlim + (rightlim-leftlim)*0.1f;yrand = bottomlim + (rightlim-leftlim)*0.2f;
-			} else if(rand == 1) {xrand = leftlim + (rightlim-leftlim)*0.9f;yrand = bottomlim + (rightlim-leftlim)*0.2f;
-			} else if(rand == 2) {xrand = leftlim + (rightlim-leftlim)*0.1f;yrand = bottomlim + (rightlim-leftlim)*0.7f;
-			} else if(rand == 3) {xrand = leftlim + (rightlim-leftlim)*0.8f;yrand = bottomlim + (rightlim-leftlim)*0.7f;
-			} else if(rand == 4) {xrand = leftlim + (rightlim-leftlim)*0.5f;yrand = bottomlim + (rightlim-leftlim)*0.5f;
-			}
+		int rand = currentpick;
+		// Draws until the spot differs from the current one; xrand and yrand come from that draw.
+		while(rand==currentpick) {
 			rand = Random.Range(0,5);
+			if(rand == 0) {xrand = leftlim + (rightlim-leftlim)*0.1f;yrand = bottomlim + (toplim-bottomlim)*0.2f;
+			} else if(rand == 1) {xrand = leftlim + (rightlim-leftlim)*0.9f;yrand = bottomlim + (toplim-bottomlim)*0.2f;
+			} else if(rand == 2) {xrand = leftlim + (rightlim-leftlim)*0.1f;yrand = bottomlim + (toplim-bottomlim)*0.7f;
+			} else if(rand == 3) {xrand = leftlim + (rightlim-leftlim)*0.8f;yrand = bottomlim + (toplim-bottomlim)*0.7f;
+			} else if(rand == 4) {xrand = leftlim + (rightlim-leftlim)*0.5f;yrand = bottomlim + (toplim-bottomlim)*0.5f;
+			}
 		}
 		currentpick = rand;
 		print ("Current pos: (" + transform.position.x + "," + transform.position.y + ")");
@@ -101,18 +99,20 @@ public class Radfish : MonoBehaviour
 		active=3;
 	}
 	void OnDestroy() {
-		Instantiate(Death,transform.position,Death.transform.rotation);
-		RudeBear.GetComponent<FallingObject>().BeatBoss(-2);
+		// Only a death by hits beats the boss: a game over or an unload destroys it too.
+		if(hp<0) {
+			Instantiate(Death,transform.position,Death.transform.rotation);
+			RudeBear.GetComponent<FallingObject>().BeatBoss(-2);
+		}
 	}
 	void FixedUpdate ()
 	{
 		// Saves the rotation so SpawnFish can undo the shaking applied during state 11.
-		if(active == 1) {euleranglez = transform.rotation.eulerAngles;chosenposition = transform.position;audio.Play ();active+=1;}
+		if(active == 1) {euleranglez = transform.rotation.eulerAngles;chosenposition = transform.position;audio.Play ();active+=1;StartCoroutine(PickLocationandGo());}
 		else if (active == 2) {
 			float factor = 0.5f*Mathf.Sin (Time.time);
 			transform.position = chosenposition+new Vector3(0,factor,0);
-			// Restarted every step while hovering; each coroutine sets active to 4 a second later.
-			StartCoroutine(PickLocationandGo());
+			// Hovers until the coroutine started on entering this state sets active to 4 a second later.
 		} else if (active == 3) {active=12;StartCoroutine(PickLocationandGo());
 		} else if (active == 4) {
 			// Covers 1/60 of the remaining gap each step, slowing as it arrives.
@@ -122,7 +122,7 @@ public class Radfish : MonoBehaviour
 				if(fishno != 0) {
 				// With young alive, there is a 5% chance to hover, 75% to spray goo and 20% to
 				// spawn; with no young it always spawns.
-				if(rand < 0.05f) {active = 2;audio.Play();}else if (rand < 0.8f) {active = 7;
+				if(rand < 0.05f) {active = 2;audio.Play();StartCoroutine(PickLocationandGo());}else if (rand < 0.8f) {active = 7;
 				}else{active = 5;}}else{active=5;}
 			}
 		} else if (active == 5) {active=11;StartCoroutine(SpawnFish());

@@ -81,9 +81,12 @@ public class Sinistar : MonoBehaviour {
     }
 
 	void OnDestroy(){
-		Instantiate(Death, transform.position, Death.transform.rotation);
-		// Reports the win with this boss's world number, -3.
-		RudeBear.GetComponent<FallingObject>().BeatBoss(-3);
+		// Only a death by hits beats the boss: a game over or an unload destroys it too.
+		if (hp < 0){
+			Instantiate(Death, transform.position, Death.transform.rotation);
+			// Reports the win with this boss's world number, -3.
+			RudeBear.GetComponent<FallingObject>().BeatBoss(-3);
+		}
 	}
 
 	/// <summary>

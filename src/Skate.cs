@@ -169,8 +169,11 @@ using System.Collections;
 	}
 	
 	void OnDestroy(){
-		Instantiate(Death, transform.position, Death.transform.rotation);
-		RudeBear.GetComponent<FallingObject>().BeatBoss(-1);
+		// Only a death by hits beats the boss: a game over or an unload destroys it too.
+		if (hp < 0){
+			Instantiate(Death, transform.position, Death.transform.rotation);
+			RudeBear.GetComponent<FallingObject>().BeatBoss(-1);
+		}
 	}
 
 	void FixedUpdate () {

@@ -116,8 +116,11 @@ public class Smashy : MonoBehaviour {
     }
 	
 	void OnDestroy(){
-		Instantiate(Death, transform.position, Death.transform.rotation);
-		RudeBear.GetComponent<FallingObject>().BeatBoss(0);
+		// Only a death by hits beats the boss: a game over or an unload destroys it too.
+		if (hp < 0){
+			Instantiate(Death, transform.position, Death.transform.rotation);
+			RudeBear.GetComponent<FallingObject>().BeatBoss(0);
+		}
 	}
 	
 	void FixedUpdate () {
@@ -176,12 +179,12 @@ public class Smashy : MonoBehaviour {
 			if (Mathf.Sqrt(Mathf.Pow(transform.position.x-RudeBear.transform.position.x,2) + Mathf.Pow(transform.position.y-RudeBear.transform.position.y,2))<1.1f)
 			{
 				// Hurts only when the player is ahead in the jump direction, left of the boss in
-				// state 6 and right of it in state 3.
-				if (transform.position.x - RudeBear.transform.position.x > 0 && active == 6)
+				// state 3 and right of it in state 6.
+				if (transform.position.x - RudeBear.transform.position.x > 0 && active == 3)
 				{
 					HurtPerson(RudeBear);
 				}
-				else if (transform.position.x - RudeBear.transform.position.x < 0 && active == 3)
+				else if (transform.position.x - RudeBear.transform.position.x < 0 && active == 6)
 				{
 					HurtPerson(RudeBear);
 				}

@@ -27,14 +27,14 @@ public class Stalactite : MonoBehaviour
 
     bool dontblowuponback = true;
     bool nomoreharm;
-    int hp;
+    int hp = 1;
 
     public void ReduceHP(int amount)
     {
         if (world == GameMaster.GetComponent<CollisionDetection>().world)
         {
             hp -= amount;
-            // The health bar gets five times the remaining hp, so 3 hp shows as 15.
+            // The health bar gets five times the remaining hp, so 1 hp shows as 5.
             healthbar.GetComponent<HealthBar>().HPDown(hp * 5);
             // The object survives at exactly 0 hp and is destroyed only once hp goes negative.
             if (hp < 0)

@@ -116,9 +116,12 @@ public class Wizard : MonoBehaviour {
 
     void OnDestroy()
     {
-        Instantiate(Death, transform.position, Death.transform.rotation);
-        // Runs on every destroy, including scene unload, and reports boss -4 beaten.
-        RudeBear.GetComponent<FallingObject>().BeatBoss(-4);
+        // Only a death by hits beats the boss: a game over or an unload destroys it too.
+        if (hp < 0)
+        {
+            Instantiate(Death, transform.position, Death.transform.rotation);
+            RudeBear.GetComponent<FallingObject>().BeatBoss(-4);
+        }
     }
 
     /// <summary>
@@ -266,7 +269,7 @@ public class Wizard : MonoBehaviour {
                 float yoffset = Mathf.Sqrt(25 - Mathf.Pow(x, 2));
                 float otherside = -yoffset;
                 Vector3 Velocity1 = 5 * new Vector3(-x, -yoffset, 0);
-                Vector3 Velocity2 = 5 * new Vector3(-x, otherside, 0);
+                Vector3 Velocity2 = 5 * new Vector3(-x, -otherside, 0);
                 GameObject projectile3 = Instantiate(Fireshit, RudeBear.transform.position + new Vector3(x, yoffset, 0), Fireshit.transform.rotation) as GameObject;
                 projectile3.GetComponent<Projectiles>().Velocity = Velocity1;
                 projectile3.GetComponent<Projectiles>().Launcher = gameObject;

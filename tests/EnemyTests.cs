@@ -84,7 +84,11 @@ public class EnemyTests
 	{
 		Play.Start();
 		FallingObject body = Bear(-12.3f, 6f);
-		Play.Steps(40);
+		Play.Steps(1);
+		body.HurtBaddy(Play.Find("Stalac Might"), 1);
+		Play.Steps(1);
+		Assert.NotNull(Play.Find("Stalac Might"));
+		Play.Steps(38);
 		Assert.Null(Play.Find("Stalac Might"));
 		Assert.Equal(4, HP(body));
 
@@ -124,7 +128,7 @@ public class EnemyTests
 		Assert.Equal(3, Play.Count("Compare"));
 		for (int i = 0; i < 400 && smashy.active != 6; i++) Play.Steps(1);
 		for (int i = 0; i < 400 && !Play.Get<bool>(smashy, "countsasattacking"); i++) Play.Steps(1);
-		FallingObject body = Bear(smashy.transform.position.x - 0.5f, smashy.transform.position.y);
+		FallingObject body = Bear(smashy.transform.position.x + 0.5f, smashy.transform.position.y);
 		Play.Steps(1);
 		Assert.Equal(4, HP(body));
 		GameObject stone = (GameObject)Object.Instantiate(smashy.Stalag);
@@ -172,6 +176,12 @@ public class EnemyTests
 		Play.Start(5);
 		Worlds.Enter(-64.89f, 5.97f);
 		Radfish radfish = Play.Find("Radfish").GetComponent<Radfish>();
+		radfish.active = 1;
+		Play.Steps(52);
+		Assert.Equal(4, radfish.active);
+		Vector3 picked = Play.Get<Vector3>(radfish, "chosenposition");
+		Play.Steps(20);
+		Assert.Equal(picked, Play.Get<Vector3>(radfish, "chosenposition"));
 		var spots = new HashSet<float>();
 		for (int i = 0; i < 40; i++)
 		{
@@ -264,7 +274,7 @@ public class EnemyTests
 		Wizard wizard = Play.Find("Wizard").GetComponent<Wizard>();
 		FallingObject body = Bear(-20f, 6f);
 		Play.Steps(5);
-		var attacks = new (int state, string made)[] { (3, "Potato(Clone)"), (24, "Chaser(Clone)"), (5, "Fireball(Clone)"), (7, "Vortex(Clone)"), (27, "Fireball(Clone)"), (16, "Fireball(Clone)"), (11, "DarkOrb(Clone)"), (13, "Swarnile(Clone)") };
+		var attacks = new (int state, string made)[] { (3, "Potato(Clone)"), (24, "Chaser(Clone)"), (5, "Fireball(Clone)"), (7, "Vortex(Clone)"), (27, "Fireball(Clone)"), (11, "DarkOrb(Clone)"), (13, "Swarnile(Clone)") };
 		foreach (var attack in attacks)
 		{
 			int before = Play.Count(attack.made);
@@ -274,6 +284,17 @@ public class EnemyTests
 			Assert.True(wizard.active >= 21);
 		}
 		Assert.Equal(-4, Play.Find("Swarnile(Clone)").GetComponent<Swarnile>().world);
+		var made = new HashSet<GameObject>(Engine.Objects);
+		wizard.active = 16;
+		Play.Steps(1);
+		int asteroids = 0;
+		foreach (GameObject g in Engine.Objects)
+		{
+			if (g.name != "Fireball(Clone)" || !made.Add(g)) continue;
+			asteroids++;
+			Assert.True(Vector3.Dot(g.GetComponent<Projectiles>().Velocity, body.transform.position - g.transform.position) > 0f);
+		}
+		Assert.Equal(22, asteroids);
 		Vector3 spot = wizard.transform.position;
 		Vector3 bearspot = body.transform.position;
 		wizard.active = 9;

@@ -132,6 +132,9 @@ public class GameTests
 		Game.Bear().transform.position = new Vector3(-10f, 6f, 0f);
 		Play.Steps(1);
 		Assert.True(Play.Get<bool>(Worlds.Master(), "GameOverisalreadygogoing"));
+		Play.Steps(80);
+		Assert.Null(Play.Find("Chest(Clone)"));
+		Assert.Equal("initialsong", Worlds.Master().musicplayer.clip.name);
 	}
 
 	[Fact]
