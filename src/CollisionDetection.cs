@@ -485,14 +485,14 @@ public class CollisionDetection : MonoBehaviour {
 		{
 			float minx = BubbleBar.transform.position.x+(BubbleBar.pixelInset.width /Screen.width) * 24f / 576f;
 			// Same full-air position as above; with a snorkel the slider eases 10% per step toward
-			// it.
+			// it and snaps there once within 0.01.
 			float destx = minx + (0.99f
 			                      - minx
 			                      - BubbleBar.pixelInset.width * (24f / 576f) / Screen.width
 			                      - BubbleBarSlider.pixelInset.width / Screen.width
 			   );
 			BubbleBarSlider.transform.position += new Vector3((destx-BubbleBarSlider.transform.position.x)*0.1f, 0f, 0f);
-			if (destx <= 0.01f)
+			if (Mathf.Abs(destx - BubbleBarSlider.transform.position.x) <= 0.01f)
 			{
 				BubbleBarSlider.transform.position = new Vector3(destx, BubbleBarSlider.transform.position.y, BubbleBarSlider.transform.position.z);
 				snorkelacknowledged = true;

@@ -258,8 +258,9 @@ public class FallingObject : MonoBehaviour {
 		GameObject harpoonthing = Instantiate(Projectile, temp, Projectile.transform.rotation) as GameObject;
 		harpoonthing.GetComponent<Projectiles>().Launcher = gameObject;
 		// Screen-space vector from the mouse to the bear, normalised and flipped, so the bolt
-		// flies towards the cursor at speed 10. Only x and y are kept because z is screen depth.
-		Vector3 projvelocity = -10f * Vector3.Normalize(Camera.main.WorldToScreenPoint(transform.position) - Input.mousePosition);
+		// flies towards the cursor at speed 10. Only x and y are normalised because z is screen depth.
+		Vector3 projvelocity = Camera.main.WorldToScreenPoint(transform.position) - Input.mousePosition;
+		projvelocity = -10f * Vector3.Normalize(new Vector3(projvelocity.x, projvelocity.y, 0f));
 		harpoonthing.GetComponent<Projectiles>().Velocity = new Vector3(projvelocity.x, projvelocity.y, 0f);
 		harpoonthing.GetComponent<Projectiles>().world = GameMaster.GetComponent<CollisionDetection>().world;
 		harpoonthing.GetComponent<Projectiles>().size = 0.1f; //might want to change this
@@ -559,7 +560,7 @@ public class FallingObject : MonoBehaviour {
 					rightpivot.transform.LookAt(rightpivot.transform.position + Vector3.Normalize(new Vector3(aim.x,aim.y,0f)));
 					rightpivot.transform.Rotate(180f, 270f, 180f);
 					//only change the right side?
-					leftpivot.transform.LookAt(rightpivot.transform.position - Vector3.Normalize(new Vector3(aim.x,aim.y,0f)));
+					leftpivot.transform.LookAt(leftpivot.transform.position - Vector3.Normalize(new Vector3(aim.x,aim.y,0f)));
 					leftpivot.transform.Rotate(180f, 270f, 180f);
 				}
 				if(attacking){

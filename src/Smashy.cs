@@ -161,7 +161,7 @@ public class Smashy : MonoBehaviour {
 			transform.position = transform.position + Time.fixedDeltaTime * Velocity;
 			if (Velocity.y <= -8)
 			{
-				renderer.material.mainTexture = poundleft;
+				renderer.material.mainTexture = poundright;
 				countsasattacking = true;
 			}
 			
