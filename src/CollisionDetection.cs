@@ -129,8 +129,7 @@ public class CollisionDetection : MonoBehaviour {
 		musicplayer.Play();
 
 		// Takes the first object with this tag; the rest of the class assumes one exists.
-		GameObject[] movers = GameObject.FindGameObjectsWithTag("RudeMcBear");
-		foreach (GameObject Mover in movers)
+		foreach (GameObject Mover in GameObject.FindGameObjectsWithTag("RudeMcBear"))
 		{
 			RudeBear = Mover;
 			break;
@@ -323,18 +322,17 @@ public class CollisionDetection : MonoBehaviour {
 			// each threshold hides or halves one icon, and lower HP trips every threshold above
 			// it. E.g. 6 hides armour 1 and heart 1, halves armour 0 and heart 0 and all the later
 			// ones.
-			int condition = newHP;
-			if(condition <=1) {ArmourArray[0].guiTexture.enabled = false;}
-			if(condition <=2) {HeartArray[0].guiTexture.texture = HalfHeart;}
-			if(condition <=3) {ArmourArray[0].guiTexture.texture = HalfArmour;}
-			if(condition <=4) {HeartArray[1].guiTexture.enabled = false;}
-			if(condition <=5) {ArmourArray[1].guiTexture.enabled = false;}
-			if(condition <=6) {HeartArray[1].guiTexture.texture = HalfHeart;}
-			if(condition <=7) {ArmourArray[1].guiTexture.texture = HalfArmour;}
-			if(condition <=8) {HeartArray[2].guiTexture.enabled = false;}
-			if(condition <=9) {ArmourArray[2].guiTexture.enabled = false;}
-			if(condition <=10) {HeartArray[2].guiTexture.texture = HalfHeart;}
-			if(condition <=11) {ArmourArray[2].guiTexture.texture = HalfArmour;}
+			if(newHP <=1) {ArmourArray[0].guiTexture.enabled = false;}
+			if(newHP <=2) {HeartArray[0].guiTexture.texture = HalfHeart;}
+			if(newHP <=3) {ArmourArray[0].guiTexture.texture = HalfArmour;}
+			if(newHP <=4) {HeartArray[1].guiTexture.enabled = false;}
+			if(newHP <=5) {ArmourArray[1].guiTexture.enabled = false;}
+			if(newHP <=6) {HeartArray[1].guiTexture.texture = HalfHeart;}
+			if(newHP <=7) {ArmourArray[1].guiTexture.texture = HalfArmour;}
+			if(newHP <=8) {HeartArray[2].guiTexture.enabled = false;}
+			if(newHP <=9) {ArmourArray[2].guiTexture.enabled = false;}
+			if(newHP <=10) {HeartArray[2].guiTexture.texture = HalfHeart;}
+			if(newHP <=11) {ArmourArray[2].guiTexture.texture = HalfArmour;}
 		}
 	
 	}

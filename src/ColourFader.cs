@@ -214,7 +214,7 @@ public class ColourFader : MonoBehaviour {
 	}
 	IEnumerator Waitfor3secondsthenswitch() {yield return new WaitForSeconds(3.0f);		if(gameover == false){
 			print ("Switching");
-		   intendedcolour = new Color32((byte)100, 0, 0, 0);
+		   intendedcolour = new Color32(100, 0, 0, 0);
 			colourswitching = true;
 		}
 		else {
@@ -223,7 +223,7 @@ public class ColourFader : MonoBehaviour {
 		
 	}
 	void Changetobloodred() {
-		intendedcolour = new Color32((byte)100, 0, 0, 0);
+		intendedcolour = new Color32(100, 0, 0, 0);
 			colourswitching = true;
 			iterate = false;
 	}

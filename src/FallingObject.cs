@@ -261,7 +261,7 @@ public class FallingObject : MonoBehaviour {
 		// flies towards the cursor at speed 10. Only x and y are normalised because z is screen depth.
 		Vector3 projvelocity = Camera.main.WorldToScreenPoint(transform.position) - Input.mousePosition;
 		projvelocity = -10f * Vector3.Normalize(new Vector3(projvelocity.x, projvelocity.y, 0f));
-		harpoonthing.GetComponent<Projectiles>().Velocity = new Vector3(projvelocity.x, projvelocity.y, 0f);
+		harpoonthing.GetComponent<Projectiles>().Velocity = projvelocity;
 		harpoonthing.GetComponent<Projectiles>().world = GameMaster.GetComponent<CollisionDetection>().world;
 		harpoonthing.GetComponent<Projectiles>().size = 0.1f; //might want to change this
 		harpoonthing.transform.LookAt(harpoonthing.transform.position + projvelocity);
@@ -703,17 +703,12 @@ public class FallingObject : MonoBehaviour {
 								// is not scaled by deltaTime.
 								Vector3 nextvel = Velocity + Time.fixedDeltaTime*Acceleration + new Vector3(Hdir, 0f, 0f);
 								Vector3 nextpos = transform.position + Time.fixedDeltaTime*nextvel; //horiz. component collision
-								Vector3 nextveltwo = nextvel + Time.fixedDeltaTime*Acceleration + new Vector3(0f, 0f, 0f);
-								Vector3 nextpostwo = nextpos + Time.fixedDeltaTime*nextveltwo;
 								// Rays start at z -1 and point +z into the backdrop. firstcol
-								// tests the next position and secondcol the current one; trdcol is
-								// worked out but never read.
+								// tests the next position and secondcol the current one.
 								bool firstcol = GameMaster.GetComponent<CollisionDetection>().CheckBackdropCollision(
 									new Ray(nextpos + new Vector3(pygaryswartz, flipit,-1f), new Vector3(0f,0f,1f)));
 								bool secondcol = GameMaster.GetComponent<CollisionDetection>().CheckBackdropCollision(
 									new Ray(transform.position + new Vector3(pygaryswartz, flipit,-1f), new Vector3(0f,0f,1f)));
-								bool trdcol = GameMaster.GetComponent<CollisionDetection>().CheckBackdropCollision(
-									new Ray(nextpostwo + new Vector3(pygaryswartz, flipit,-1f), new Vector3(0f,0f,1f)));
 								if(!firstcol && !secondcol){
 									if(hasflipper){
 										if(Hdir > 0){

@@ -68,10 +68,8 @@ public class Projectiles : MonoBehaviour
 				Velocity += acc*Vector3.Normalize(new Vector3(RudeBear.transform.position.x-transform.position.x,RudeBear.transform.position.y-transform.position.y,0));
 			}
 			if(name == "RudeAmmo2(Clone)") {
-        		float acc = 0.1f;
-				// Pull grows with distance to Doom, e.g. 10 units away gives 1 per step; the 0.1
-				// above is always overwritten.
-				acc = Vector3.Distance(transform.position,Doom.transform.position)/10;
+				// Pull grows with distance to Doom, e.g. 10 units away gives 1 per step.
+				float acc = Vector3.Distance(transform.position,Doom.transform.position)/10;
         		Velocity += acc*Vector3.Normalize(new Vector3(Doom.transform.position.x-transform.position.x,Doom.transform.position.y-transform.position.y,0));
 			}
 			// After the lifespan each step scales by 0.9, so a unit-sized shot drops below 0.01
@@ -102,7 +100,6 @@ public class Projectiles : MonoBehaviour
 			    complete1 = true;
 			    if(!destroyed) {
 					float y = -Mathf.Sqrt(Mathf.Pow(size,2)-Mathf.Pow(x,2));
-					Vector3 storedpos = transform.position;
 					bool hit = GameMaster.GetComponent<CollisionDetection>().CheckBackdropCollision(new Ray(transform.position+new Vector3(x,y,-1),new Vector3(0,0,1)));
 					GameObject temp = GameMaster.GetComponent<CollisionDetection>().CheckActiveCollision(new Ray(transform.position+new Vector3(x,y,-1),new Vector3(0,0,1)));
 					// Anything hit other than the game master or the shooter counts as a hit, so a

@@ -50,19 +50,16 @@ public class Stalactite : MonoBehaviour
         currentvalue = 0;
         falling = 0;
         initialposition = transform.position.y;
-        GameObject obj;
 
         foreach (GameObject p in GameObject.FindGameObjectsWithTag("RudeMcBear"))
         {
-            obj = (GameObject)p;
-            RudeBear = obj;
+            RudeBear = p;
             break;
         }
 
         foreach (GameObject p in GameObject.FindGameObjectsWithTag("Flux"))
         {
-            obj = (GameObject)p;
-            GameMaster = obj;
+            GameMaster = p;
             break;
         }
     }

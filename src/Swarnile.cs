@@ -58,14 +58,11 @@ public class Swarnile : MonoBehaviour
 			Velocity = Velocity*0.9f;
 		}
 
-		bool flippedback = (Mathf.Abs(transform.rotation.eulerAngles.y - 270.0f) < 5);
-		bool flippedback2 = (Mathf.Abs(transform.rotation.eulerAngles.z - 270.0f) < 5);
-		
 		transform.position += Time.fixedDeltaTime*Velocity;
 		if(Vector3.Distance(transform.position,RudeBear.transform.position) < 12) {
 			counter+=1;
 			// Emits dust every second step while within 12 units.
-			if(counter==2) {counter=0;GameObject dust = Instantiate(Dust,swarnspawn.transform.position+new Vector3(0,0,0.01f),Dust.transform.rotation) as GameObject;
+			if(counter==2) {counter=0;Instantiate(Dust,swarnspawn.transform.position+new Vector3(0,0,0.01f),Dust.transform.rotation);
 			}
 		}
 		bool mouthbit = false;

@@ -73,19 +73,15 @@ public class Wizard : MonoBehaviour {
     {
         active = 0;
 
-        GameObject obj;
-
         foreach (GameObject p in GameObject.FindGameObjectsWithTag("RudeMcBear"))
         {
-            obj = (GameObject)p;
-            RudeBear = obj;
+            RudeBear = p;
             break;
         }
 
         foreach (GameObject p in GameObject.FindGameObjectsWithTag("Flux"))
         {
-            obj = (GameObject)p;
-            GameMaster = obj;
+            GameMaster = p;
             break;
         }
 
@@ -301,7 +297,7 @@ public class Wizard : MonoBehaviour {
             //wait a mimbo and go back
             active = 23;
             // State 23 does nothing until the coroutine sets active back to 1.
-            StartCoroutine((Waitamimboandgo()));
+            StartCoroutine(Waitamimboandgo());
         }
         else if(active == 24)
         {
