@@ -77,7 +77,7 @@ public class BabyRadfish : MonoBehaviour {
 	
 	void FixedUpdate () {
 		// Removes itself as soon as the game leaves world -2, so no fish outlives its area.
-		if (GameMaster.GetComponent<CollisionDetection>().world != -2)
+		if (GameMaster.GetComponent<CollisionDetection>().world != world)
 			Destroy (gameObject);
 		//Bouncing off walls
 		if (transform.position.x > rightlim) Velocity = new Vector3 (-2, Velocity.y, 0);

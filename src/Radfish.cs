@@ -102,7 +102,7 @@ public class Radfish : MonoBehaviour
 		// Only a death by hits beats the boss: a game over or an unload destroys it too.
 		if(hp<0) {
 			Instantiate(Death,transform.position,Death.transform.rotation);
-			RudeBear.GetComponent<FallingObject>().BeatBoss(-2);
+			RudeBear.GetComponent<FallingObject>().BeatBoss(world);
 		}
 	}
 	void FixedUpdate ()

@@ -84,8 +84,8 @@ public class Sinistar : MonoBehaviour {
 		// Only a death by hits beats the boss: a game over or an unload destroys it too.
 		if (hp < 0){
 			Instantiate(Death, transform.position, Death.transform.rotation);
-			// Reports the win with this boss's world number, -3.
-			RudeBear.GetComponent<FallingObject>().BeatBoss(-3);
+			// Reports the win with this boss's world number.
+			RudeBear.GetComponent<FallingObject>().BeatBoss(world);
 		}
 	}
 

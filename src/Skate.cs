@@ -172,7 +172,7 @@ using System.Collections;
 		// Only a death by hits beats the boss: a game over or an unload destroys it too.
 		if (hp < 0){
 			Instantiate(Death, transform.position, Death.transform.rotation);
-			RudeBear.GetComponent<FallingObject>().BeatBoss(-1);
+			RudeBear.GetComponent<FallingObject>().BeatBoss(world);
 		}
 	}
 
@@ -243,7 +243,7 @@ using System.Collections;
 				newsh.GetComponent<Projectiles>().Launcher = this.gameObject;
 				newsh.transform.position = transform.position;
 				newsh.GetComponent<Projectiles>().Velocity = new Vector3(2 *  (i - 3), 10,0);
-				newsh.GetComponent<Projectiles>().world = -1;
+				newsh.GetComponent<Projectiles>().world = world;
 			}
 			speedmod = speedmod + 0.1f;
 			// Up to a factor of 2.2 it keeps skating; beyond that it parks in state 9, which no

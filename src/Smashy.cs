@@ -119,7 +119,7 @@ public class Smashy : MonoBehaviour {
 		// Only a death by hits beats the boss: a game over or an unload destroys it too.
 		if (hp < 0){
 			Instantiate(Death, transform.position, Death.transform.rotation);
-			RudeBear.GetComponent<FallingObject>().BeatBoss(0);
+			RudeBear.GetComponent<FallingObject>().BeatBoss(world);
 		}
 	}
 	
@@ -200,7 +200,7 @@ public class Smashy : MonoBehaviour {
 			float newx = 11.8f*UnityEngine.Random.value + 14.27f;
 			GameObject newStalag = Instantiate(Stalag,new Vector3(newx,28,0),transform.rotation) as GameObject;
 			float timeinterval = 1.5f*UnityEngine.Random.value;
-			newStalag.GetComponent<Stalactite>().world = 0;
+			newStalag.GetComponent<Stalactite>().world = world;
 			newStalag.name = "Compare";
 			// Each stalactite drops after a random delay of up to 1.5 s.
 			StartCoroutine(newStalag.GetComponent<Stalactite>().RemoteActivation(timeinterval));

@@ -116,7 +116,7 @@ public class Wizard : MonoBehaviour {
         if (hp < 0)
         {
             Instantiate(Death, transform.position, Death.transform.rotation);
-            RudeBear.GetComponent<FallingObject>().BeatBoss(-4);
+            RudeBear.GetComponent<FallingObject>().BeatBoss(world);
         }
     }
 
@@ -126,7 +126,7 @@ public class Wizard : MonoBehaviour {
     IEnumerator waitandgo(GameObject fireshit)
     {
         yield return new WaitForSeconds(0.5f);
-        fireshit.GetComponent<Projectiles>().world = -4;
+        fireshit.GetComponent<Projectiles>().world = world;
     }
 
     void FixedUpdate()
@@ -198,7 +198,7 @@ public class Wizard : MonoBehaviour {
             GameObject projectile1 = Instantiate(potato, actionpoint.transform.position, Fireshit.transform.rotation) as GameObject;
             projectile1.GetComponent<Projectiles>().Velocity = Velocity1;
             projectile1.GetComponent<Projectiles>().Launcher = gameObject;
-            projectile1.GetComponent<Projectiles>().world = -4;
+            projectile1.GetComponent<Projectiles>().world = world;
             active = 21;
         }
         if (active == 5)
@@ -209,7 +209,7 @@ public class Wizard : MonoBehaviour {
                 GameObject projectile3 = Instantiate(Fireshit, new Vector3(x, y, 0), Fireshit.transform.rotation) as GameObject;
                 projectile3.GetComponent<Projectiles>().Velocity = new Vector3(3,-8,0);
                 projectile3.GetComponent<Projectiles>().Launcher = gameObject;
-                projectile3.GetComponent<Projectiles>().world = -4;
+                projectile3.GetComponent<Projectiles>().world = world;
                 // Sprites are aimed along their velocity, then Rotate corrects for the model's
                 // axis.
                 projectile3.transform.LookAt(projectile3.transform.position + projectile3.GetComponent<Projectiles>().Velocity);
@@ -240,7 +240,7 @@ public class Wizard : MonoBehaviour {
             GameObject orbofdoom = Instantiate(Blackorb, actionpoint.transform.position, Fireshit.transform.rotation) as GameObject;
             orbofdoom.GetComponent<Projectiles>().Velocity = Velocity1;
             orbofdoom.GetComponent<Projectiles>().Launcher = gameObject;
-            orbofdoom.GetComponent<Projectiles>().world = -4;
+            orbofdoom.GetComponent<Projectiles>().world = world;
             active = 21;
         }
         else if (active == 13)
@@ -248,8 +248,8 @@ public class Wizard : MonoBehaviour {
             //swarnile dude
             GameObject swarnileDude = Instantiate(swarnile, transform.position + new Vector3(3, 3, 0), swarnile.transform.rotation) as GameObject;
             swarnileDude.GetComponent<Swarnile>().puppet = true;
-            swarnileDude.GetComponent<Swarnile>().world = -4;
-            swarnileDude.GetComponent<Swarnile>().healthbar.GetComponent<HealthBar>().world = -4;
+            swarnileDude.GetComponent<Swarnile>().world = world;
+            swarnileDude.GetComponent<Swarnile>().healthbar.GetComponent<HealthBar>().world = world;
             swarnileDude.GetComponent<Swarnile>().Velocity = new Vector3(3, -3, 0);
             swarnilecount++;
             active = 21;
@@ -311,7 +311,7 @@ public class Wizard : MonoBehaviour {
             GameObject projectile1 = Instantiate(Fireshit, actionpoint.transform.position, Fireshit.transform.rotation) as GameObject;
             projectile1.GetComponent<Projectiles>().Velocity = Velocity1;
             projectile1.GetComponent<Projectiles>().Launcher = gameObject;
-            projectile1.GetComponent<Projectiles>().world = -4;
+            projectile1.GetComponent<Projectiles>().world = world;
             projectile1.transform.LookAt(projectile1.transform.position + Velocity1);
             projectile1.transform.Rotate(90, 0, 90);
             active = 21;
