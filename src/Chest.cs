@@ -42,36 +42,36 @@ public class Chest : MonoBehaviour {
 	
 	private IEnumerator AwardTreasureAndContinue () {
 		yield return new WaitForSeconds(1.5f);
-		GameObject instantiator = Instantiate (GETtext,transform.position + new Vector3(-1.5f, 3, 0), Quaternion.identity) as GameObject;
-		bool keepgoing = false;
-		string bloop = string.Empty;
-		if (surprise == 0) bloop = "SNORKEL";
-		else if (surprise == -1) bloop = "HARPOON";
-		else if (surprise == -2) bloop = "FLIPPERS";
-		else if (surprise == -3) bloop = "ARMOUR";
+		GameObject itemtext = Instantiate (GETtext,transform.position + new Vector3(-1.5f, 3, 0), Quaternion.identity) as GameObject;
+		bool finalitem = false;
+		string itemname = string.Empty;
+		if (surprise == 0) itemname = "SNORKEL";
+		else if (surprise == -1) itemname = "HARPOON";
+		else if (surprise == -2) itemname = "FLIPPERS";
+		else if (surprise == -3) itemname = "ARMOUR";
 		else if (surprise == -4) {
-			bloop = "TORPEDO";
+			itemname = "TORPEDO";
 			// Moves the text left 3 and up 1.5 so the longer ending lines fit.
-			instantiator.transform.position -= new Vector3(3,-1.5f,0);
-			keepgoing = true;
+			itemtext.transform.position -= new Vector3(3,-1.5f,0);
+			finalitem = true;
 		}
-		instantiator.GetComponent<TextMesh>().text = bloop + " GET";
+		itemtext.GetComponent<TextMesh>().text = itemname + " GET";
 		yield return new WaitForSeconds(1.5f);
 		// The item is awarded only after the text has shown for 1.5 seconds.
 		RudeBear.GetComponent<FallingObject>().Awardobject (surprise);
 		yield return new WaitForSeconds (1.5f);
 		// The torpedo ends the game here and never returns to the overworld, so the chest and text
 		// stay.
-		if (keepgoing) {
-			instantiator.GetComponent<TextMesh>().text = "CONGRATURATION";
+		if (finalitem) {
+			itemtext.GetComponent<TextMesh>().text = "CONGRATURATION";
 			yield return new WaitForSeconds(1.5f);
-			instantiator.GetComponent<TextMesh>().text = "A WINNER IS YOU";
+			itemtext.GetComponent<TextMesh>().text = "A WINNER IS YOU";
 			yield return new WaitForSeconds(1.5f);
-			instantiator.GetComponent<TextMesh>().text = "POLITE BEAR WAKES UP. IT WAS ALL A DREAM. SCENE.";
+			itemtext.GetComponent<TextMesh>().text = "POLITE BEAR WAKES UP. IT WAS ALL A DREAM. SCENE.";
 		}
 		else {
-			Destroy(instantiator);
-			Destroy(treasureahoy);
+			Destroy(itemtext);
+			Destroy(treasure);
 			Destroy (gameObject); //close the door
 			Fluxy.GetComponent<CollisionDetection>().Returntooverworld ();
 		}
@@ -79,12 +79,12 @@ public class Chest : MonoBehaviour {
 	
 	bool up;
 	bool gotreasure;
-	GameObject treasureahoy;
+	GameObject treasure;
 	void FixedUpdate () {
 		// Once opened, only the item moves and the chest stops checking distance, so it opens only
 		// once.
 		if (gotreasure)
-			treasureahoy.transform.position += new Vector3(0,desiredy - treasureahoy.transform.position.y,0)*0.1f;
+			treasure.transform.position += new Vector3(0,desiredy - treasure.transform.position.y,0)*0.1f;
 		else if (!up) {
 			//move towards first desired y
 			transform.position += new Vector3(0,desiredy - transform.position.y,0)*0.1f;
@@ -96,14 +96,14 @@ public class Chest : MonoBehaviour {
 			if (Mathf.Sqrt(Mathf.Pow(RudeBear.transform.position.x - transform.position.x, 2) + Mathf.Pow(RudeBear.transform.position.y - transform.position.y, 2)) < 0.5f) {
 				renderer.material.mainTexture = chestopen;
 				// Snorkel is the default, so unknown values of surprise still produce an item.
-				GameObject yay = snorkel;
-				if (surprise == 0) yay = snorkel;
-				else if (surprise == -1) yay = bladdyarpoon;
-				else if (surprise == -2) yay = flippers;
-				else if (surprise == -3) yay = shield;
-				else if (surprise == -4) yay = torpedo;
+				GameObject item = snorkel;
+				if (surprise == 0) item = snorkel;
+				else if (surprise == -1) item = bladdyarpoon;
+				else if (surprise == -2) item = flippers;
+				else if (surprise == -3) item = shield;
+				else if (surprise == -4) item = torpedo;
 					
-				treasureahoy = Instantiate (yay, transform.position, transform.rotation) as GameObject; //create the item
+				treasure = Instantiate (item, transform.position, transform.rotation) as GameObject; //create the item
 				gotreasure = true;
 				// The item rises 1.5 above the chest.
 				desiredy = transform.position.y + 1.5f;

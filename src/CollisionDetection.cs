@@ -110,8 +110,8 @@ public class CollisionDetection : MonoBehaviour {
 	
 	public void PlaySound(Vector3 pos)
 	{
-		GameObject soundie = Instantiate(smallhit, pos, Quaternion.identity) as GameObject;
-		Destroy (soundie, 0.5f);
+		GameObject sound = Instantiate(smallhit, pos, Quaternion.identity) as GameObject;
+		Destroy (sound, 0.5f);
 	}
 	// Use this for initialization
 	void Start () {
@@ -255,19 +255,19 @@ public class CollisionDetection : MonoBehaviour {
 		yield return new WaitForSeconds(1.0f);
 
 
-		GameObject bloop = Instantiate(Terriblefate, (RudeBear.transform.position + new Vector3(-6f, 2f, 0f)), Terriblefate.transform.rotation) as GameObject;
+		GameObject farewell = Instantiate(Terriblefate, (RudeBear.transform.position + new Vector3(-6f, 2f, 0f)), Terriblefate.transform.rotation) as GameObject;
 		yield return new WaitForSeconds(5f);
-		bloop.transform.position -= new Vector3(2f, 0f, 0f);
-		TextMesh bloptxt = bloop.GetComponent<TextMesh>();
-		bloptxt.text = "You have proven yourself though. And you may join my ranks.";
+		farewell.transform.position -= new Vector3(2f, 0f, 0f);
+		TextMesh farewelltext = farewell.GetComponent<TextMesh>();
+		farewelltext.text = "You have proven yourself though. And you may join my ranks.";
 		yield return new WaitForSeconds(5f);
-		bloop.transform.position += new Vector3(1.5f, 0f, 0f);
-		bloptxt.text = "The denizens of this world will know and fear you.";
+		farewell.transform.position += new Vector3(1.5f, 0f, 0f);
+		farewelltext.text = "The denizens of this world will know and fear you.";
 		yield return new WaitForSeconds(5f);
-		bloop.transform.position += new Vector3(4f, 0f, 0f);
-		bloptxt.text = "And they shall call you.." ;
+		farewell.transform.position += new Vector3(4f, 0f, 0f);
+		farewelltext.text = "And they shall call you.." ;
 		yield return new WaitForSeconds(4f);
-		Destroy (bloop);
+		Destroy (farewell);
 		// Reloads the current scene, which restarts the game.
 		Application.LoadLevel(Application.loadedLevel);
 	}

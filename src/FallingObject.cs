@@ -248,14 +248,14 @@ public class FallingObject : MonoBehaviour {
 	/// currentlytesting for 0.3 s as the fire cooldown.
 	/// </summary>
 	IEnumerator Firething(){
-		bool rf = rightcb.renderer.enabled;
-		Vector3 temp = leftAP.transform.position;
+		bool rightcbshown = rightcb.renderer.enabled;
+		Vector3 launchspot = leftAP.transform.position;
 		// When facing right the right crossbow is hidden and the left one shown (see the Hdir
 		// block), so the visible right crossbow means facing left.
-		if(rf){ //cahnge this depending on the direction you are facing (just find which crossbow is the renderer on)
-			temp = rightAP.transform.position;
+		if(rightcbshown){ //cahnge this depending on the direction you are facing (just find which crossbow is the renderer on)
+			launchspot = rightAP.transform.position;
 		}
-		GameObject harpoonthing = Instantiate(Projectile, temp, Projectile.transform.rotation) as GameObject;
+		GameObject harpoonthing = Instantiate(Projectile, launchspot, Projectile.transform.rotation) as GameObject;
 		harpoonthing.GetComponent<Projectiles>().Launcher = gameObject;
 		// Screen-space vector from the mouse to the bear, normalised and flipped, so the bolt
 		// flies towards the cursor at speed 10. Only x and y are normalised because z is screen depth.
@@ -567,10 +567,10 @@ public class FallingObject : MonoBehaviour {
 					if(!hascrossbow){
 				// Claw swing: arm wobble is measured from initialtime. The angles are in radians
 				// because EulerAngles is used, so about ±1 rad.
-				float robotarmy2rocksnowboot = 1f * Mathf.Sin((Time.time - initialtime)*20f);
-						float proudofdoodles = -1f * Mathf.Cos((Time.time - initialtime)*15f);
-				RightArm.transform.localRotation = Quaternion.EulerAngles(0f, robotarmy2rocksnowboot,0f);
-				LeftArm.transform.localRotation = Quaternion.EulerAngles(0f, proudofdoodles, 0f);
+				float rightarmswing = 1f * Mathf.Sin((Time.time - initialtime)*20f);
+						float leftarmswing = -1f * Mathf.Cos((Time.time - initialtime)*15f);
+				RightArm.transform.localRotation = Quaternion.EulerAngles(0f, rightarmswing,0f);
+				LeftArm.transform.localRotation = Quaternion.EulerAngles(0f, leftarmswing, 0f);
 				// currentlytesting is the attack cooldown: it is set here and cleared only at the
 				// end of testattack or Firething.
 				if(!currentlytesting){
@@ -589,51 +589,51 @@ public class FallingObject : MonoBehaviour {
 				if((jumping) && (!attacking) && !(hascrossbow)){
 					//these two only apply when arms aren't attacking
 				//makes extra vibration for jump. feels nice!
-					float robotarmy2rocksnowboot = 1f * Mathf.Sin((Time.time - initialtime)*7f);
-					float proudofdoodles = -1f * Mathf.Cos((Time.time - initialtime)*5f);
-					RightArm.transform.localRotation = Quaternion.EulerAngles(0f, robotarmy2rocksnowboot,0f);
-					LeftArm.transform.localRotation = Quaternion.EulerAngles(0f, proudofdoodles, 0f);
+					float rightarmswing = 1f * Mathf.Sin((Time.time - initialtime)*7f);
+					float leftarmswing = -1f * Mathf.Cos((Time.time - initialtime)*5f);
+					RightArm.transform.localRotation = Quaternion.EulerAngles(0f, rightarmswing,0f);
+					LeftArm.transform.localRotation = Quaternion.EulerAngles(0f, leftarmswing, 0f);
 				}
 				if(moving){
 					//legs, holy hell
-				float NoTimeToLive = 1f;
-				float Shampoo = 1f;
+				float legspeed = 1f;
+				float legscale = 1f;
 				// Flippers speed up the leg cycle by 20% and cut its size by 20%.
 				if(hasflipper){
-					NoTimeToLive = 1.2f;
-					Shampoo = 0.8f;
+					legspeed = 1.2f;
+					legscale = 0.8f;
 				}
-				float Wings = Shampoo * 0.5f * Mathf.Sin(Time.time*7*NoTimeToLive);
-				float TimeToLive = Shampoo * 0.3f * Mathf.Cos(Time.time*7*NoTimeToLive); //sin and cos gives cool geome. path
-				RightLeg.transform.localRotation = Quaternion.EulerAngles(0f, Wings,0f);
-				LeftLeg.transform.localRotation = Quaternion.EulerAngles(0f, TimeToLive, 0f);
+				float rightlegswing = legscale * 0.5f * Mathf.Sin(Time.time*7*legspeed);
+				float leftlegswing = legscale * 0.3f * Mathf.Cos(Time.time*7*legspeed); //sin and cos gives cool geome. path
+				RightLeg.transform.localRotation = Quaternion.EulerAngles(0f, rightlegswing,0f);
+				LeftLeg.transform.localRotation = Quaternion.EulerAngles(0f, leftlegswing, 0f);
 					if(Velocity.x != 0){
-						float ohmygoodness = 1f;
-						float mk = 60f;
+						float rollspeed = 1f;
+						float tiltlimit = 60f;
 						if(hasflipper){
-							ohmygoodness = 3f;
-							mk = 50f;
+							rollspeed = 3f;
+							tiltlimit = 50f;
 						}
 						// Rolls the body with speed. Below the x tilt limit (60, or 50 with
 						// flippers) it only turns while the z angle is still on the far side of
 						// 180 for the direction of travel.
-						if(transform.rotation.eulerAngles.x < mk){
+						if(transform.rotation.eulerAngles.x < tiltlimit){
 							//THE COODE JUST DOESN'T WORK IF YOU REMOVE ANYTHING. DON'T MODIFY THIS CODE
-							bool lookcloser = false;
+							bool keepturning = false;
 							if(Velocity.x > 0){
 								if(transform.rotation.eulerAngles.z > 180f){ //until it gets past the middle of the uh... rotation (180 degrees)
-									lookcloser = true;
+									keepturning = true;
 								}
 							}else{
 								if(transform.rotation.eulerAngles.z < 180f){ //when facing left, the bottom will be left compared to the top. confusing i know.
-									lookcloser = true;
+									keepturning = true;
 								}
 							}
-							if(lookcloser){
-								transform.Rotate(new Vector3(0f, ohmygoodness*Velocity.x/10f, 0f));
+							if(keepturning){
+								transform.Rotate(new Vector3(0f, rollspeed*Velocity.x/10f, 0f));
 							}
 						}else{
-							transform.Rotate(new Vector3(0f, ohmygoodness*Velocity.x/10f, 0f));
+							transform.Rotate(new Vector3(0f, rollspeed*Velocity.x/10f, 0f));
 						}
 					}
 					// One jump at a time: jumping is cleared 0.5 s later by jump(), which also
@@ -692,13 +692,13 @@ public class FallingObject : MonoBehaviour {
 						}
 						// X is fliped because we are checking the direction
 						// it seems wrong not that it isn't, but it is correct
-						bool lionhome = false;
+						bool blocked = false;
 						// Horizontal probe at two heights, -size and 0 (the loop stops before
 						// reaching +size). Each probe sits on the left half-circle of radius size,
-						// e.g. flipit -0.5 gives x offset 0.
-						for(float flipit = -size; flipit < size; flipit += size){
-							if(!lionhome){
-								float pygaryswartz = -Mathf.Sqrt(Mathf.Pow(size,2)-Mathf.Pow(flipit,2));
+						// e.g. offset -0.5 gives rimoffset 0.
+						for(float offset = -size; offset < size; offset += size){
+							if(!blocked){
+								float rimoffset = -Mathf.Sqrt(Mathf.Pow(size,2)-Mathf.Pow(offset,2));
 								// The input is added straight to velocity for the forecast; this
 								// is not scaled by deltaTime.
 								Vector3 nextvel = Velocity + Time.fixedDeltaTime*Acceleration + new Vector3(Hdir, 0f, 0f);
@@ -706,9 +706,9 @@ public class FallingObject : MonoBehaviour {
 								// Rays start at z -1 and point +z into the backdrop. firstcol
 								// tests the next position and secondcol the current one.
 								bool firstcol = GameMaster.GetComponent<CollisionDetection>().CheckBackdropCollision(
-									new Ray(nextpos + new Vector3(pygaryswartz, flipit,-1f), new Vector3(0f,0f,1f)));
+									new Ray(nextpos + new Vector3(rimoffset, offset,-1f), new Vector3(0f,0f,1f)));
 								bool secondcol = GameMaster.GetComponent<CollisionDetection>().CheckBackdropCollision(
-									new Ray(transform.position + new Vector3(pygaryswartz, flipit,-1f), new Vector3(0f,0f,1f)));
+									new Ray(transform.position + new Vector3(rimoffset, offset,-1f), new Vector3(0f,0f,1f)));
 								if(!firstcol && !secondcol){
 									if(hasflipper){
 										if(Hdir > 0){
@@ -735,7 +735,7 @@ public class FallingObject : MonoBehaviour {
 										}
 									}
 								}else{
-									lionhome = true;
+									blocked = true;
 									// Not stuck yet: the x speed is divided by 1+0.1t until the
 									// next spot is clear, down to 1/10.9 at t=99. If nothing
 									// clears, the last value is used.
@@ -744,7 +744,7 @@ public class FallingObject : MonoBehaviour {
 											nextvel = new Vector3(Velocity.x / (1f + .1f*t), Velocity.y, Velocity.z) + Time.fixedDeltaTime*Acceleration;
 											nextpos = transform.position + Time.fixedDeltaTime * nextvel;
 											if(!GameMaster.GetComponent<CollisionDetection>().CheckBackdropCollision(
-												new Ray(nextpos + new Vector3(pygaryswartz, flipit,-1f), new Vector3(0f,0f,1f)))){
+												new Ray(nextpos + new Vector3(rimoffset, offset,-1f), new Vector3(0f,0f,1f)))){
 												break;
 											}
 										}
@@ -764,12 +764,12 @@ public class FallingObject : MonoBehaviour {
 						// brings back gravity, one unit per free probe, so after walking off an
 						// edge the bear falls again.
 						if(Acceleration.y == 0){ //observe terrain and check for edge. if on edge, apply grav to check if edge is fake. then reverse the acc back to 0
-							for(float flipit = -size; flipit < size; flipit += size){
-								float pygaryswartz = -Mathf.Sqrt(Mathf.Pow(size,2)-Mathf.Pow(flipit,2));
+							for(float offset = -size; offset < size; offset += size){
+								float rimoffset = -Mathf.Sqrt(Mathf.Pow(size,2)-Mathf.Pow(offset,2));
 								Vector3 nextvel = Velocity + Time.fixedDeltaTime*Acceleration;
 								Vector3 nextpos = transform.position + Time.fixedDeltaTime * nextvel;
 								bool firstcol = GameMaster.GetComponent<CollisionDetection>().CheckBackdropCollision(
-									new Ray(nextpos + new Vector3(flipit, pygaryswartz,-1f), new Vector3(0f,0f,1f)));
+									new Ray(nextpos + new Vector3(offset, rimoffset,-1f), new Vector3(0f,0f,1f)));
 								if(!firstcol){
 									Acceleration = Acceleration + new Vector3(0f,-1f,0f);
 								}
@@ -787,35 +787,35 @@ public class FallingObject : MonoBehaviour {
 
 
 ////////////TOP COLLISION
-					bool sebastic = false;
+					bool collided = false;
 					if(Velocity.y>0f){
 						// Top probes: offsets 0 to 0.4 in 0.1 steps, tried at both signs in random
 						// order so no side is favoured. The probe point sits on a circle of radius
 						// size above the centre.
-						for(float flipit = 0f; flipit < size; flipit += .1f){ 
-							bool wowitworks = false;
-							float mygoodness = 0f;
+						for(float offset = 0f; offset < size; offset += .1f){ 
+							bool firstdone = false;
+							float signedoffset = 0f;
 							for(int t = 0; t < 2; t ++){
-							if(!wowitworks){
+							if(!firstdone){
 								if(Random.value>0.5f){
-									mygoodness = -flipit; //for actual squares.
+									signedoffset = -offset; //for actual squares.
 								}else{
-									mygoodness = flipit; //for actual squares.
+									signedoffset = offset; //for actual squares.
 								}
 							}else{
-								mygoodness = -mygoodness;
+								signedoffset = -signedoffset;
 							}
-							wowitworks = true;
-						float pygaryswartz = Mathf.Sqrt(Mathf.Pow(size,2)-Mathf.Pow(mygoodness,2));
-							if(!sebastic){
+							firstdone = true;
+						float rimoffset = Mathf.Sqrt(Mathf.Pow(size,2)-Mathf.Pow(signedoffset,2));
+							if(!collided){
 						Vector3 nextvel = Velocity + Time.fixedDeltaTime*Acceleration;
 						Vector3 nextpos = transform.position + Time.fixedDeltaTime * nextvel;
 						bool firstcol = GameMaster.GetComponent<CollisionDetection>().CheckBackdropCollision(
-							new Ray(nextpos + new Vector3(mygoodness, pygaryswartz,-1f), new Vector3(0f,0f,1f)));
+							new Ray(nextpos + new Vector3(signedoffset, rimoffset,-1f), new Vector3(0f,0f,1f)));
 						bool secondcol = GameMaster.GetComponent<CollisionDetection>().CheckBackdropCollision(
-							new Ray(transform.position + new Vector3(mygoodness, pygaryswartz,-1f), new Vector3(0f,0f,1f)));
+							new Ray(transform.position + new Vector3(signedoffset, rimoffset,-1f), new Vector3(0f,0f,1f)));
 						if(firstcol){
-							sebastic = true;
+							collided = true;
 							if(!secondcol){
 								for(float k = 0f; k < 100f; k++){
 									// Scales the whole velocity by 1/(1+0.05k) until the next spot
@@ -823,7 +823,7 @@ public class FallingObject : MonoBehaviour {
 									nextvel = (Velocity + Time.fixedDeltaTime*Acceleration) / (1f + .05f*k);
 									nextpos = transform.position + Time.fixedDeltaTime * nextvel;
 									if(!GameMaster.GetComponent<CollisionDetection>().CheckBackdropCollision(
-										new Ray(nextpos + new Vector3(mygoodness, pygaryswartz,-1f), new Vector3(0f,0f,1f)))){
+										new Ray(nextpos + new Vector3(signedoffset, rimoffset,-1f), new Vector3(0f,0f,1f)))){
 										break;
 									}
 								}
@@ -837,10 +837,10 @@ public class FallingObject : MonoBehaviour {
 							}
 							// An off-centre hit adds spin and sideways push that grow with the
 							// cube of the offset, e.g. 0.4 gives 50*0.064 = 3.2.
-							Velocity = Velocity - new Vector3(50f* Mathf.Pow(mygoodness,3), 0f, 0f); 
-							angularvelocity = angularvelocity - 40f*Mathf.Pow(mygoodness, 3); //add some nasty rotation
+							Velocity = Velocity - new Vector3(50f* Mathf.Pow(signedoffset,3), 0f, 0f); 
+							angularvelocity = angularvelocity - 40f*Mathf.Pow(signedoffset, 3); //add some nasty rotation
 							if(Velocity.x !=0){
-								Velocity = Velocity - new Vector3(0f, 3*Mathf.Pow(pygaryswartz,3), 0f);
+								Velocity = Velocity - new Vector3(0f, 3*Mathf.Pow(rimoffset,3), 0f);
 							}
 							}
 						}
@@ -848,37 +848,37 @@ public class FallingObject : MonoBehaviour {
 						}
 					}
 ////////////BOTTOM COLLISION
-						for(float flipit = 0f; flipit < size; flipit += .1f){
-						bool wowitworks = false;
-						float mygoodness = 0f;
+						for(float offset = 0f; offset < size; offset += .1f){
+						bool firstdone = false;
+						float signedoffset = 0f;
 						for(int t = 0; t < 2; t ++){
-							if(!wowitworks){
+							if(!firstdone){
 								if(Random.value>0.5f){
-									mygoodness = -flipit; //for actual squares.
+									signedoffset = -offset; //for actual squares.
 								}else{
-									mygoodness = flipit; //for actual squares.
+									signedoffset = offset; //for actual squares.
 								}
 							}else{
-								mygoodness = -mygoodness;
+								signedoffset = -signedoffset;
 							}
-							wowitworks = true;
+							firstdone = true;
 						// The negative root puts the bottom probes on the lower half-circle.
-						float pygaryswartz = -Mathf.Sqrt(Mathf.Pow(size,2)-Mathf.Pow(mygoodness,2));
-							if(!sebastic){
+						float rimoffset = -Mathf.Sqrt(Mathf.Pow(size,2)-Mathf.Pow(signedoffset,2));
+							if(!collided){
 						Vector3 nextvel = Velocity + Time.fixedDeltaTime*Acceleration;
 						Vector3 nextpos = transform.position + Time.fixedDeltaTime * nextvel;
 						bool firstcol = GameMaster.GetComponent<CollisionDetection>().CheckBackdropCollision(
-							new Ray(nextpos + new Vector3(mygoodness, pygaryswartz,-1f), new Vector3(0f,0f,1f)));
+							new Ray(nextpos + new Vector3(signedoffset, rimoffset,-1f), new Vector3(0f,0f,1f)));
 						bool secondcol = GameMaster.GetComponent<CollisionDetection>().CheckBackdropCollision(
-							new Ray(transform.position + new Vector3(mygoodness, pygaryswartz,-1f), new Vector3(0f,0f,1f)));
+							new Ray(transform.position + new Vector3(signedoffset, rimoffset,-1f), new Vector3(0f,0f,1f)));
 						if(firstcol){
-							sebastic = true;
+							collided = true;
 							if(!secondcol){
 								for(float k = 0f; k < 100f; k++){
 									nextvel = (Velocity + Time.fixedDeltaTime*Acceleration) / (1f + .05f*k);
 									nextpos = transform.position + Time.fixedDeltaTime * nextvel;
 									if(!GameMaster.GetComponent<CollisionDetection>().CheckBackdropCollision(
-										new Ray(nextpos + new Vector3(mygoodness, pygaryswartz,-1f), new Vector3(0f,0f,1f)))){
+										new Ray(nextpos + new Vector3(signedoffset, rimoffset,-1f), new Vector3(0f,0f,1f)))){
 										break;
 									}
 								}
@@ -887,48 +887,48 @@ public class FallingObject : MonoBehaviour {
 								Velocity = new Vector3(-Velocity.x/2f, 0f, Velocity.z);
 								Acceleration = new Vector3(Acceleration.x, 0f, Acceleration.z); //1 if you want it to roll forever
 							}
-							Velocity = Velocity - new Vector3(50f* Mathf.Pow(mygoodness,3), 0f, 0f); 
-							angularvelocity = angularvelocity - 40f*Mathf.Pow(mygoodness, 3); //add some nasty rotation
+							Velocity = Velocity - new Vector3(50f* Mathf.Pow(signedoffset,3), 0f, 0f); 
+							angularvelocity = angularvelocity - 40f*Mathf.Pow(signedoffset, 3); //add some nasty rotation
 							if(Velocity.x !=0){
-								Velocity = Velocity - new Vector3(0f, 3*Mathf.Pow(pygaryswartz,3), 0f);
+								Velocity = Velocity - new Vector3(0f, 3*Mathf.Pow(rimoffset,3), 0f);
 							}
 						}
 						}
 						}
 						}
 ////////////SIDE COLLISION
-									for(float flipit = 0f; flipit < size; flipit += .1f){
-									bool wowitworks = false;
-									float mygoodness = 0f;
+									for(float offset = 0f; offset < size; offset += .1f){
+									bool firstdone = false;
+									float signedoffset = 0f;
 									for(int t = 0; t < 2; t ++){
-										if(!wowitworks){
+										if(!firstdone){
 											if(Random.value>0.5f){
-												mygoodness = -flipit; //for actual squares.
+												signedoffset = -offset; //for actual squares.
 											}else{
-												mygoodness = flipit; //for actual squares.
+												signedoffset = offset; //for actual squares.
 											}
 										}else{
-											mygoodness = -mygoodness;
+											signedoffset = -signedoffset;
 										}
-										wowitworks = true;
+										firstdone = true;
 										// Side probes swap the axes: the offset runs up and down
 										// and the point sits on the left half-circle.
-										float pygaryswartz = -Mathf.Sqrt(Mathf.Pow(size,2)-Mathf.Pow(mygoodness,2));
-							if(!sebastic){
+										float rimoffset = -Mathf.Sqrt(Mathf.Pow(size,2)-Mathf.Pow(signedoffset,2));
+							if(!collided){
 								Vector3 nextvel = Velocity + Time.fixedDeltaTime*Acceleration;
 								Vector3 nextpos = transform.position + Time.fixedDeltaTime * nextvel;
 								bool firstcol = GameMaster.GetComponent<CollisionDetection>().CheckBackdropCollision(
-									new Ray(nextpos + new Vector3(pygaryswartz, mygoodness,-1f), new Vector3(0f,0f,1f)));
+									new Ray(nextpos + new Vector3(rimoffset, signedoffset,-1f), new Vector3(0f,0f,1f)));
 								bool secondcol = GameMaster.GetComponent<CollisionDetection>().CheckBackdropCollision(
-									new Ray(transform.position + new Vector3(pygaryswartz, mygoodness,-1f), new Vector3(0f,0f,1f)));
+									new Ray(transform.position + new Vector3(rimoffset, signedoffset,-1f), new Vector3(0f,0f,1f)));
 								if(firstcol){
-									sebastic=true;
+									collided=true;
 									if(!secondcol){
 										for(float k = 0f; k < 100f; k++){
 											nextvel = (Velocity + Time.fixedDeltaTime*Acceleration) / (1f + .05f*k);
 											nextpos = transform.position + Time.fixedDeltaTime * nextvel;
 											if(!GameMaster.GetComponent<CollisionDetection>().CheckBackdropCollision(
-												new Ray(nextpos + new Vector3(pygaryswartz, mygoodness,-1f), new Vector3(0f,0f,1f)))){
+												new Ray(nextpos + new Vector3(rimoffset, signedoffset,-1f), new Vector3(0f,0f,1f)))){
 												break;
 											}
 										}
@@ -937,10 +937,10 @@ public class FallingObject : MonoBehaviour {
 										Velocity = new Vector3(-Velocity.x/2f, 0f, Velocity.z);
 										Acceleration = new Vector3(Acceleration.x, 0f, Acceleration.z); //1 if you want it to roll forever
 									}
-									Velocity = Velocity - new Vector3(50f* Mathf.Pow(pygaryswartz,3), 0f, 0f); 
-									angularvelocity = angularvelocity - 40f*Mathf.Pow(pygaryswartz, 3); //add some nasty rotation
+									Velocity = Velocity - new Vector3(50f* Mathf.Pow(rimoffset,3), 0f, 0f); 
+									angularvelocity = angularvelocity - 40f*Mathf.Pow(rimoffset, 3); //add some nasty rotation
 									if(Velocity.x !=0){
-										Velocity = Velocity - new Vector3(0f, 3*Mathf.Pow(mygoodness,3), 0f);
+										Velocity = Velocity - new Vector3(0f, 3*Mathf.Pow(signedoffset,3), 0f);
 									}
 								}
 							}
@@ -968,28 +968,28 @@ public class FallingObject : MonoBehaviour {
 							cameramode = 22;
 						}
 					}
-			float silksmoothsyringe = Mathf.Sin(Time.time/1.5f);
-				Camera.main.transform.rotation = Quaternion.Euler(new Vector3(silksmoothsyringe*5f, 0, 0));
+			float camerasway = Mathf.Sin(Time.time/1.5f);
+				Camera.main.transform.rotation = Quaternion.Euler(new Vector3(camerasway*5f, 0, 0));
 				///the bad thing about this is that the camera doesn't know when bear switches worlds
-				Vector2 just = Camera.main.WorldToScreenPoint(transform.position);
-				just = new Vector2(just.x/Screen.width, just.y/Screen.height);
-		if(just.y < 0.3f){
+				Vector2 screenpos = Camera.main.WorldToScreenPoint(transform.position);
+				screenpos = new Vector2(screenpos.x/Screen.width, screenpos.y/Screen.height);
+		if(screenpos.y < 0.3f){
 			slerptoball = true;
 			slerpy = slerpy + 0.1f;
-			}else if(just.y > 0.7f){
+			}else if(screenpos.y > 0.7f){
 				slerptoball = true;
 				slerpy = slerpy + 0.1f;
 			}
-		if(just.x < 0.3f){
+		if(screenpos.x < 0.3f){
 			slerptoball = true;
 			slerpy = slerpy + 0.1f;
-		}else if(just.x > 0.7f){
+		}else if(screenpos.x > 0.7f){
 			slerptoball = true;
 			slerpy = slerpy + 0.1f;
 		}
 		// The chase stops and its speed resets to 1 only once the bear is within 1% of screen
 		// centre on both axes.
-		if(just.y < 0.51f && just.y > 0.49f && just.x < 0.51f && just.x > 0.49f){
+		if(screenpos.y < 0.51f && screenpos.y > 0.49f && screenpos.x < 0.51f && screenpos.x > 0.49f){
 			slerptoball = false;
 			slerpy = 1f;
 		}

@@ -45,10 +45,10 @@ public class Projectiles : MonoBehaviour
 			// Five fragments, at i = -1, -0.5, 0, 0.5 and 1, each fired back along the reversed
 			// velocity and tilted by (sin i, cos i).
 			for(float i = -1.0f; i <= 1.0f; i += 0.5f) {
-				GameObject DO = Instantiate(secondary,transform.position-0.3f*Velocity,secondary.transform.rotation) as GameObject;
-				DO.GetComponent<Projectiles>().Velocity = -Velocity+new Vector3(Mathf.Sin(i),Mathf.Cos(i),0);
-			    DO.transform.LookAt(DO.transform.position+DO.GetComponent<Projectiles>().Velocity);
-			    DO.transform.Rotate(90,0,90);
+				GameObject fragment = Instantiate(secondary,transform.position-0.3f*Velocity,secondary.transform.rotation) as GameObject;
+				fragment.GetComponent<Projectiles>().Velocity = -Velocity+new Vector3(Mathf.Sin(i),Mathf.Cos(i),0);
+			    fragment.transform.LookAt(fragment.transform.position+fragment.GetComponent<Projectiles>().Velocity);
+			    fragment.transform.Rotate(90,0,90);
 			}
 		}
 	}
@@ -93,19 +93,19 @@ public class Projectiles : MonoBehaviour
 		// Samples points on the lower half of a circle of radius size, in 0.1 steps, testing each
 		// offset on both sides in random order.
 		for(float i = 0; i < size; i += 0.1f) {
-	    	bool complete1 = false;
+	    	bool firstdone = false;
 	    	float x = 0;
 	    	for(int j = 0; j < 2; j++) {
-	    		if(!complete1) {if(Random.value>0.5f) {x=-i;}else{x = i;}}else{x=-x;}
-			    complete1 = true;
+	    		if(!firstdone) {if(Random.value>0.5f) {x=-i;}else{x = i;}}else{x=-x;}
+			    firstdone = true;
 			    if(!destroyed) {
 					float y = -Mathf.Sqrt(Mathf.Pow(size,2)-Mathf.Pow(x,2));
 					bool hit = GameMaster.GetComponent<CollisionDetection>().CheckBackdropCollision(new Ray(transform.position+new Vector3(x,y,-1),new Vector3(0,0,1)));
-					GameObject temp = GameMaster.GetComponent<CollisionDetection>().CheckActiveCollision(new Ray(transform.position+new Vector3(x,y,-1),new Vector3(0,0,1)));
+					GameObject hitobject = GameMaster.GetComponent<CollisionDetection>().CheckActiveCollision(new Ray(transform.position+new Vector3(x,y,-1),new Vector3(0,0,1)));
 					// Anything hit other than the game master or the shooter counts as a hit, so a
 					// shot never damages its own launcher.
-					if(temp != GameMaster && temp != Launcher) {
-						HurtPerson(temp);hit = true;
+					if(hitobject != GameMaster && hitobject != Launcher) {
+						HurtPerson(hitobject);hit = true;
 					}
 					// A tongue survives its hits but still stops checking after the first one this
 					// step.

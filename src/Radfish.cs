@@ -144,7 +144,7 @@ public class Radfish : MonoBehaviour
 			float y = 1.5f*Random.value;
 		}
 	}
-	void HurtPerson (GameObject Target) {int hz = 2;
-		if(Target.name == "Bear") {Target.GetComponent<FallingObject>().ReduceHP(hz);}
+	void HurtPerson (GameObject Target) {int damage = 2;
+		if(Target.name == "Bear") {Target.GetComponent<FallingObject>().ReduceHP(damage);}
 	}
 }

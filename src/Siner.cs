@@ -26,7 +26,7 @@ public class Siner : MonoBehaviour {
 	public int pos;
 	public GameObject skull;
 
-	private float gogosinewave;
+	private float blaststart;
 	private bool blasting;
 	private int incrementer = 0;
 	private bool chargeandblastallowed = true;
@@ -70,12 +70,12 @@ public class Siner : MonoBehaviour {
 	// After a 1 s charge it blasts for 2 s; the flag blocks overlapping cycles.
 	yield return new WaitForSeconds(1f);
 	renderer.material.mainTexture = awake;
-	gogosinewave = Time.time;
+	blaststart = Time.time;
 	blasting = true;
-	yield return SineWaveNinja();
+	yield return Stopblasting();
     }
 
-	IEnumerator SineWaveNinja(){
+	IEnumerator Stopblasting(){
 		yield return new WaitForSeconds(2f);
 		blasting = false;
 		chargeandblastallowed = true;
@@ -104,7 +104,7 @@ public class Siner : MonoBehaviour {
 			{
 				GameObject n = Instantiate(projectile,transform.position,projectile.transform.rotation) as GameObject;
 				n.GetComponent<Projectiles>().Launcher = this.gameObject;
-				n.GetComponent<Projectiles>().Velocity = new Vector3(7*Mathf.Cos((Time.time - gogosinewave)*1.3f),2*Mathf.Sin((Time.time - gogosinewave)*1.3f),0);
+				n.GetComponent<Projectiles>().Velocity = new Vector3(7*Mathf.Cos((Time.time - blaststart)*1.3f),2*Mathf.Sin((Time.time - blaststart)*1.3f),0);
 				n.GetComponent<Projectiles>().world = GameMaster.GetComponent<CollisionDetection>().world;
 				incrementer = 0;
 			}

@@ -184,17 +184,17 @@ public class Sinistar : MonoBehaviour {
 		}
 		
 		//NORMAL CODE
-		float gogo = (Time.time - initialtime);
+		float elapsed = (Time.time - initialtime);
 		// The offset is measured from the start position, not accumulated, so the path stays
 		// bounded to plus or minus 4 in x and 1.5 in y.
-		transform.position = initialposition + new Vector3(4 * Mathf.Sin(gogo/3),1.5f*Mathf.Sin(gogo/4));
+		transform.position = initialposition + new Vector3(4 * Mathf.Sin(elapsed/3),1.5f*Mathf.Sin(elapsed/4));
 		transform.Rotate(0,Mathf.Sin(Time.time/20),0);
 		// Spawned slightly nearer the camera on z; the velocity sweeps an ellipse every 2π/3
 		// seconds.
 		GameObject g = Instantiate(projectile, actionpoint.transform.position - new Vector3(0,0,0.1f), projectile.transform.rotation) as GameObject;
 		g.GetComponent<Projectiles>().world = GameMaster.GetComponent<CollisionDetection>().world;
 		g.GetComponent<Projectiles>().Launcher = this.gameObject;
-		g.GetComponent<Projectiles>().Velocity = new Vector3(0.7f * Mathf.Cos(gogo * 3),Mathf.Sin(gogo * 3),0);
+		g.GetComponent<Projectiles>().Velocity = new Vector3(0.7f * Mathf.Cos(elapsed * 3),Mathf.Sin(elapsed * 3),0);
 		
 	}}
 	void HurtPerson(GameObject Target){

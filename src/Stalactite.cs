@@ -136,45 +136,45 @@ public class Stalactite : MonoBehaviour
                     // and w = 0.4 run, and each w checks both sides in a random order.
                     for (float w = 0; w < size / 2; w += 0.4f)
                     {
-                        bool isplus = false;
-                        float extrastone = 0;
+                        bool firstdone = false;
+                        float signedoffset = 0;
                         for (int p = 0; p < 2; p++)
                         {
-                            if (!isplus)
+                            if (!firstdone)
                             {
                                 if (UnityEngine.Random.value > 0.5f)
                                 {
-                                    extrastone = -w;
+                                    signedoffset = -w;
                                 }
                                 else
                                 {
-                                    extrastone = w;
+                                    signedoffset = w;
                                 }
                             }
                             else
                             {
                                 // The second pass mirrors the first offset, so both edges at this
                                 // width get checked.
-                                extrastone = -extrastone;
+                                signedoffset = -signedoffset;
                             }
 
-                            isplus = true;
+                            firstdone = true;
 
                             if (!break_out)
                             {
                                 // The probe point rises with distance from the centre, following
                                 // the tapered shape. At the centre with size 1 it sits 1.2 below
                                 // the pivot, and at 0.4 off-centre it sits 0.5 above.
-                                float targetheight = 4.25f * Mathf.Abs(extrastone) - size - 0.2f;
+                                float targetheight = 4.25f * Mathf.Abs(signedoffset) - size - 0.2f;
                                 bool blowup = false;
                                 if (!dontblowuponback)
                                 {
                                     // Rays start at z = -1 and point along +z, so they pass
                                     // through the stone's plane.
-                                    blowup = GameMaster.GetComponent<CollisionDetection>().CheckBackdropCollision(new Ray(transform.position + new Vector3(extrastone, targetheight, -1), new Vector3(0, 0, 1)));
+                                    blowup = GameMaster.GetComponent<CollisionDetection>().CheckBackdropCollision(new Ray(transform.position + new Vector3(signedoffset, targetheight, -1), new Vector3(0, 0, 1)));
                                 }
 
-                                GameObject hitobject = GameMaster.GetComponent<CollisionDetection>().CheckActiveCollision(new Ray(transform.position + new Vector3(extrastone, targetheight, -1), new Vector3(0, 0, 1)));
+                                GameObject hitobject = GameMaster.GetComponent<CollisionDetection>().CheckActiveCollision(new Ray(transform.position + new Vector3(signedoffset, targetheight, -1), new Vector3(0, 0, 1)));
 
                                 bool hitaperson = false;
 

@@ -84,8 +84,8 @@ if(!mouthbit && Mathf.Abs(tailcentre.transform.position.x - RudeBear.transform.p
 	}
 
 	void HurtPerson(GameObject Target,bool mouthhit) {
-		int hz = 1;
-		if(mouthhit) {hz = 2;}
-		if(Target.name == "Bear") {Target.GetComponent<FallingObject>().ReduceHP(hz);}
+		int damage = 1;
+		if(mouthhit) {damage = 2;}
+		if(Target.name == "Bear") {Target.GetComponent<FallingObject>().ReduceHP(damage);}
 	}
 }

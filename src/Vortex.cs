@@ -6,14 +6,14 @@ using UnityEngine;
 /// </summary>
 public class Vortex : MonoBehaviour {
 
-	GameObject RB;
+	GameObject RudeBear;
 	float timecreated;
 
 	// Use this for initialization
 	void Start () {
 		foreach (GameObject pl in GameObject.FindGameObjectsWithTag("RudeMcBear")) 
 		{
-			RB = pl;
+			RudeBear = pl;
 		}
 		timecreated = Time.time;
 	}
@@ -22,7 +22,7 @@ public class Vortex : MonoBehaviour {
 		transform.Rotate(0,3,0);
 		// The pull has a fixed strength of 30 whatever the distance; the loop above keeps the last
 		// tagged player.
-		RB.GetComponent<FallingObject>().Velocity = RB.GetComponent<FallingObject>().Velocity + Time.deltaTime * (30 * Vector3.Normalize(new Vector3(transform.position.x - RB.transform.position.x , transform.position.y - RB.transform.position.y, 0)));
+		RudeBear.GetComponent<FallingObject>().Velocity = RudeBear.GetComponent<FallingObject>().Velocity + Time.deltaTime * (30 * Vector3.Normalize(new Vector3(transform.position.x - RudeBear.transform.position.x , transform.position.y - RudeBear.transform.position.y, 0)));
 
 		if (Time.time - timecreated > 15)
 		transform.localScale = transform.localScale * 0.95f;

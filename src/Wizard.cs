@@ -145,7 +145,7 @@ public class Wizard : MonoBehaviour {
         if (active == 2)
         {
             float rand = UnityEngine.Random.value;
-            bool doit = UnityEngine.Random.value < 0.5f;
+            bool teleport = UnityEngine.Random.value < 0.5f;
             Vector3 position = positionarray[UnityEngine.Random.Range(0, positionarray.Length)];
             // Each band is 10 percent wide, except the vortex, which gets 20 percent.
             if (rand < 0.1f)
@@ -186,7 +186,7 @@ public class Wizard : MonoBehaviour {
             }
             // Half the time the boss teleports before attacking, independently of which attack is
             // picked.
-            if (doit)
+            if (teleport)
             {
                 transform.position = position; // get points from the array
             }
