@@ -217,10 +217,10 @@ public class CollisionDetection : MonoBehaviour {
 		if(!GameOverisalreadygogoing)
 		{
 			GameOverisalreadygogoing = true;
-			foreach(GameObject blah in GameObject.FindGameObjectsWithTag("MyCongratulationsNooneLikesYouAnymore"))
+			foreach(GameObject baddy in GameObject.FindGameObjectsWithTag("MyCongratulationsNooneLikesYouAnymore"))
 			{
-				Instantiate(death, blah.transform.position, death.transform.rotation);
-				Destroy(blah);
+				Instantiate(death, baddy.transform.position, death.transform.rotation);
+				Destroy(baddy);
 			}
 			
 			foreach (Transform child in this.transform)
@@ -239,11 +239,11 @@ public class CollisionDetection : MonoBehaviour {
 		// The 0.2 s wait comes first, then the wizard spawns below and right of the bear and rises
 		// toward it in FixedUpdate.
 		endcreditwizzy = Instantiate(this.Wizard, RudeBear.transform.position + new Vector3(3f, -7f, 0f), this.Wizard.transform.rotation) as GameObject;
-		foreach (Transform blah in endcreditwizzy.transform)
+		foreach (Transform child in endcreditwizzy.transform)
 		{
-			if (blah.name == "Sleeve")
+			if (child.name == "Sleeve")
 			{
-				wizardhand = blah.gameObject;
+				wizardhand = child.gameObject;
 				break;
 			}
 		}
@@ -274,11 +274,11 @@ public class CollisionDetection : MonoBehaviour {
 
 	public void FirstGetArmour(int initialhp)
 	{
-		for (int blah = 0; blah < HeartArray.Length; blah++) {
-			ArmourArray[blah].guiTexture.enabled = true;
-			ArmourArray[blah].guiTexture.texture = FullArmour;
-			HeartArray[blah].guiTexture.enabled = true;
-			HeartArray[blah].guiTexture.texture = Fullheart;
+		for (int i = 0; i < HeartArray.Length; i++) {
+			ArmourArray[i].guiTexture.enabled = true;
+			ArmourArray[i].guiTexture.texture = FullArmour;
+			HeartArray[i].guiTexture.enabled = true;
+			HeartArray[i].guiTexture.texture = Fullheart;
 		}
 		ChangeHearts(initialhp, true);
 	}
@@ -432,9 +432,9 @@ public class CollisionDetection : MonoBehaviour {
 			quicktemp = 0;
 		}
 
-		foreach (GameObject Mover in GameObject.FindGameObjectsWithTag("Bubbles"))
+		foreach (GameObject bubble in GameObject.FindGameObjectsWithTag("Bubbles"))
 		{
-			if (Vector3.Distance(Mover.transform.position, RudeBear.transform.position) < 2f)
+			if (Vector3.Distance(bubble.transform.position, RudeBear.transform.position) < 2f)
 			{
 				// Each nearby bubble moves lastbubbletime 6% of the way toward Time.time + 1, so
 				// standing in bubbles refills air gradually and can push it slightly past "now";

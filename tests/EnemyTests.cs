@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs 14 to 26, the enemies, bosses and projectiles, through the scene as the example builds it.
+// The enemies, bosses and projectiles, through the scene as the example builds it.
 public class EnemyTests
 {
 	static FallingObject Bear(float x, float y)

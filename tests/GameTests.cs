@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 2 to 13 of the bear and the game, through the scene as the example builds it.
+// The bear and the game, through the scene as the example builds it.
 public class GameTests
 {
 	[Fact]
