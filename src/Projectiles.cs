@@ -117,11 +117,11 @@ public class Projectiles : MonoBehaviour
 			// per-name reach instead of rays.
 			foreach(GameObject G in GameObject.FindGameObjectsWithTag("MyCongratulationsNooneLikesYouAnymore")) {
 				float dist = Mathf.Sqrt(Mathf.Pow(G.transform.position.y-hitbox.transform.position.y,2) + Mathf.Pow(G.transform.position.x-hitbox.transform.position.x,2));
-				float veldist = 0.5f;
-				if(G.name == "Smashy") {veldist = 2.0f;}else if(G.name == "Skate") {veldist=1.5f;}else if(G.name == "Radfish") {veldist=2.0f;} else if(G.name == "Sinistar") {veldist=2.0f;} else if(G.name == "Tongue(Clone)") {veldist = 0.1f;} else if(G.name == "Doom") {veldist = 5.0f;}
+				float reach = 0.5f;
+				if(G.name == "Smashy") {reach = 2.0f;}else if(G.name == "Skate") {reach=1.5f;}else if(G.name == "Radfish") {reach=2.0f;} else if(G.name == "Sinistar") {reach=2.0f;} else if(G.name == "Tongue(Clone)") {reach = 0.1f;} else if(G.name == "Doom") {reach = 5.0f;}
 				// The shot is destroyed before HurtPerson runs; Destroy takes effect at the end of
 				// the frame, so the damage still applies.
-				if(dist < veldist) {Destroy(gameObject);
+				if(dist < reach) {Destroy(gameObject);
 					HurtPerson(G);
 					}
 			}
